@@ -1,0 +1,44 @@
+using Mitano.Common;
+
+namespace Mitano
+{
+    public class IgnoreReason : LogCategory
+    {
+        #region Constant
+        public const int Success = 1;
+        public const int Extension = 2;
+        public const int FolderDepth = 4;
+        public const int FileNotFound = 8;
+        public const int Size = 16;
+        public const int Path = 32;
+        public const int Ignored = 64;
+        public const int Current = 128;
+        #endregion/Constant
+
+        public IgnoreReason(int Category)
+        {
+            this.Category = Category;
+        }
+
+        public new static IgnoreReason Value(int Category)
+        {
+            return new IgnoreReason(Category);
+        }
+
+        public override string ToString()
+        {
+            switch (Category)
+            {
+                case Success: return "Success";
+                case Extension: return "Extension";
+                case FolderDepth: return "Folder depth";
+                case FileNotFound: return "File not found";
+                case Size: return "Size";
+                case Path: return "Path";
+                case Ignored: return "Ignored";
+                case Current: return "Current";
+                default: return "None";
+            }
+        }
+    }
+}
