@@ -37,16 +37,25 @@ namespace Mitano
         /// </summary>
         public void Init()
         {
+            InitLog();
+
+            foreach (Mirror Mirror in Mirrors)
+                Mirror.SetApp(this);
+        }
+
+        /// <summary>
+        /// Sets the file logger from the log settings, in place of the one set before
+        /// </summary>
+        public void InitLog()
+        {
+            log.Clear();
             if (LogSettings != 0 && !string.IsNullOrEmpty(LogFile))
             {
                 FileLogger Logger = new FileLogger(LogFile);
                 Logger.Categories = LogSettings;
-                Logger.Level = LogLevel.Notice;
+                Logger.Level = LogDebug ? LogLevel.Detail : LogLevel.Notice;
                 log.AddLogger(Logger);
             }
-
-            foreach (Mirror Mirror in Mirrors)
-                Mirror.SetApp(this);
         }
 
         public void Connect()

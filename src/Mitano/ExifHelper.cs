@@ -67,8 +67,16 @@ namespace Mitano
 
         public static void CopyProperties(Image From, Image To)
         {
+            // Mono's GDI+ keeps no properties on a bitmap made in memory and refuses each one;
+            // the picture is then copied without them.
             foreach (PropertyItem item in From.PropertyItems)
-                To.SetPropertyItem(item);
+            {
+                try
+                {
+                    To.SetPropertyItem(item);
+                }
+                catch (NotSupportedException) { }
+            }
         }
 
         private static RotateFlipType orientationToFlipType(int orientation)

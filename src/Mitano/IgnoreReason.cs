@@ -15,6 +15,18 @@ namespace Mitano
         public const int Current = 128;
         #endregion/Constant
 
+        #region Decision
+        public static readonly IgnoreReason DotFile = new IgnoreReason(Ignored);
+        public static readonly IgnoreReason ExtDisabled = new IgnoreReason(Extension);
+        public static readonly IgnoreReason PathDisabled = new IgnoreReason(Path);
+        public static readonly IgnoreReason NotFound = new IgnoreReason(FileNotFound);
+        public static readonly IgnoreReason TooDeep = new IgnoreReason(FolderDepth);
+        public static readonly IgnoreReason Unchanged = new IgnoreReason(Current);
+        public static readonly IgnoreReason FileSize = new IgnoreReason(Size);
+        public static readonly IgnoreReason Merge = new IgnoreReason(Ignored);
+        public static readonly IgnoreReason Copy = new IgnoreReason(None);
+        #endregion/Decision
+
         public IgnoreReason(int Category)
         {
             this.Category = Category;

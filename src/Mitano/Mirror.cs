@@ -61,7 +61,7 @@ namespace Mitano
             pending = new List<MirrorAction>();
 
             MaxFileSize = 50;
-            maxFiles = 100;
+            maxFiles = 500;
             MaxFolderDepth = 9;
             currDate = DateTime.Today;
             IgnoreExts = new string[0];
@@ -319,7 +319,7 @@ namespace Mitano
             {
                 // With merging on, all vob parts map to one destination, since only the "_1" part
                 // passes the ignore check.
-                destination = destination.Replace(@"\VIDEO_TS\VTS_01_1", "");
+                destination = destination.Replace(@"\VIDEO_TS\VTS_01_1".Replace('\\', Path.DirectorySeparatorChar), "");
             }
 
             if (this.AddDateToName)
@@ -415,13 +415,13 @@ namespace Mitano
         private long maxBytes;
 
         /// <summary>
-        /// Counts backslashes, so "D:\B\x\y.jpg" has depth 3; the destination root counts toward
-        /// the depth.
+        /// Counts path separators, so "D:\B\x\y.jpg" has depth 3; the destination root counts
+        /// toward the depth.
         /// </summary>
         private int getDepth(string Filename)
         {
             int ix = 0, res = 0;
-            while ((ix = Filename.IndexOf('\\', ix)) >= 0)
+            while ((ix = Filename.IndexOf(Path.DirectorySeparatorChar, ix)) >= 0)
             {
                 res++;
                 ix++;

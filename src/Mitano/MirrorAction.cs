@@ -39,15 +39,15 @@ namespace Mitano {
 			if(Done) return;
 			if(!Mirror.CanCopy) return;
 			try {
-				if(Mirror.ShouldIgnore(Source).Category != DecisionCategory.Copy) return;
+				if(Mirror.ShouldIgnore(Source).Category != IgnoreReason.None) return;
 				string dest = Mirror.GetDestination(Source);
 				// Every vts_01_ part counts as handled, but only the _1 part joins all parts into
 				// one file named after the folder that holds VIDEO_TS.
 				if(isVob(Source)) {
 					if(Path.GetFileName(Source).Equals("VTS_01_1.VOB", StringComparison.InvariantCultureIgnoreCase)) {
-						dest = dest.Replace("\\VIDEO_TS\\VTS_01_1", "");
+						dest = dest.Replace("\\VIDEO_TS\\VTS_01_1".Replace('\\', Path.DirectorySeparatorChar), "");
 						Handler.CreateFolder(Path.GetDirectoryName(dest));
-						Handler.Join(Directory.GetFiles(Path.GetDirectoryName(Source), "vts_01_*.vob", SearchOption.TopDirectoryOnly), dest);
+						Handler.Join(Directory.GetFiles(Path.GetDirectoryName(Source), "VTS_01_*.VOB", SearchOption.TopDirectoryOnly), dest);
 					}
 					Mirror.CopyDone();
 					return;

@@ -19,7 +19,7 @@ namespace Mitano.Common
     public enum LogLevel
     {
         /// <summary>
-        /// Levels are ordered by number, from Off at 0 to Trace at 6, with each step adding more
+        /// Levels are ordered by number, from Off at 0 to Detail at 7, with each step adding more
         /// detail.
         /// </summary>
         Off = 0,
@@ -29,6 +29,7 @@ namespace Mitano.Common
         Notice = 4,
         Information = 5,
         Trace = 6,
+        Detail = 7,
     }
 
     public enum FileLoggerRollover
