@@ -1,0 +1,98 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Mitano.Common;
+using Mitano.Controls;
+using Xunit;
+
+namespace Mitano.Tests
+{
+    public class WindowTests : IDisposable
+    {
+        private string config = Helpers.NewFolder();
+        private string source = Helpers.NewFolder();
+        private string destination = Helpers.NewFolder();
+        private FormMain form;
+
+        public WindowTests()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+        }
+
+        public void Dispose()
+        {
+            if (form != null && !form.IsDisposed)
+                form.Close();
+            LogManager.GetLoggers().Clear();
+        }
+
+        private void start(int UpdateInterval, string Mirrors)
+        {
+            Helpers.Write(Path.Combine(config, "Mitano"), "Mitano.xml",
+                "<App UpdateInterval=\"" + UpdateInterval + "\"><Mirrors>" + Mirrors + "</Mirrors>" +
+                "<State Left=\"120\" Top=\"80\" Width=\"640\" Height=\"300\" /></App>");
+            form = new FormMain();
+            form.Show();
+            Application.DoEvents();
+        }
+
+        private static void pumpUntil(Func<bool> Condition)
+        {
+            Helpers.WaitFor(() => { Application.DoEvents(); return Condition(); });
+        }
+
+        private static T find<T>(Control Parent, string Name) where T : Control
+        {
+            return (T)Parent.Controls.Find(Name, true)[0];
+        }
+
+        [Fact]
+        public void StartShowsTheSavedMirrorsAtTheSavedPlaceAndClosingSavesThem()
+        {
+            string pending = Helpers.Write(source, "a.txt", "a");
+            start(600, "<Mirror From=\"" + source + "\" To=\"" + destination + "\"><Pending><MirrorAction Source=\"" + pending + "\" /></Pending></Mirror>" +
+                "<Mirror From=\"" + Path.Combine(source, "gone") + "\" To=\"" + destination + "\" />");
+
+            ListView list = find<ListView>(form, "listView1");
+            Assert.Equal(new[] { source, destination, "Waiting", "1" }, new[] { 0, 1, 2, 3 }.Select(i => list.Items[0].SubItems[i].Text));
+            Assert.Equal("FromNotFound", list.Items[1].SubItems[2].Text);
+            Assert.Equal(new Rectangle(120, 80, 640, 300), form.Bounds);
+
+            form.Bounds = new Rectangle(60, 40, 500, 260);
+            form.Close();
+
+            AppStore store = new AppStore(StoreLocations.ApplicationData);
+            App app = (App)store.RestoreXML(typeof(App));
+            Assert.Equal(2, app.Mirrors.Count);
+            Assert.Equal(pending, Assert.Single(app.Mirrors[0].Pending).Source);
+            Assert.Equal(new[] { 60, 40, 500, 260 }, new[] { store.State.Left, store.State.Top, store.State.Width, store.State.Height });
+        }
+
+        [Fact]
+        public void TimerCopiesTheQueueWithNoClick()
+        {
+            Helpers.Write(source, "a.txt", "a");
+            start(1, "<Mirror From=\"" + source + "\" To=\"" + destination + "\" />");
+
+            pumpUntil(() => File.Exists(Path.Combine(destination, "a.txt")));
+        }
+
+        [Fact]
+        public void ShowMeMessageBringsTheHiddenWindowBack()
+        {
+            start(600, "");
+            form.WindowState = FormWindowState.Minimized;
+            form.Hide();
+            int showMe = (int)typeof(App).Assembly.GetType("Mitano.NativeMethods").GetField("WM_SHOWME").GetValue(null);
+
+            typeof(FormMain).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(form, new object[] { Message.Create(form.Handle, showMe, IntPtr.Zero, IntPtr.Zero) });
+
+            Assert.True(form.Visible);
+            Assert.Equal(FormWindowState.Normal, form.WindowState);
+        }
+    }
+}
