@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 // The program's loggers and the settings folder are shared by the whole process.
@@ -26,6 +27,10 @@ namespace Mitano.Tests
             return path;
         }
 
+        /// <summary>
+        /// Waits for Condition, handling window messages meanwhile: a worker started from a
+        /// window's thread reports back through them.
+        /// </summary>
         public static void WaitFor(Func<bool> Condition)
         {
             Stopwatch watch = Stopwatch.StartNew();
@@ -33,7 +38,13 @@ namespace Mitano.Tests
             {
                 Assert.True(watch.ElapsedMilliseconds < 20000, "timed out");
                 Thread.Sleep(50);
+                Application.DoEvents();
             }
+        }
+
+        public static T Find<T>(Control Parent, string Name) where T : Control
+        {
+            return (T)Parent.Controls.Find(Name, true)[0];
         }
 
         /// <summary>

@@ -39,16 +39,6 @@ namespace Mitano.Tests
             Application.DoEvents();
         }
 
-        private static void pumpUntil(Func<bool> Condition)
-        {
-            Helpers.WaitFor(() => { Application.DoEvents(); return Condition(); });
-        }
-
-        private static T find<T>(Control Parent, string Name) where T : Control
-        {
-            return (T)Parent.Controls.Find(Name, true)[0];
-        }
-
         [Fact]
         public void StartShowsTheSavedMirrorsAtTheSavedPlaceAndClosingSavesThem()
         {
@@ -56,7 +46,7 @@ namespace Mitano.Tests
             start(600, "<Mirror From=\"" + source + "\" To=\"" + destination + "\"><Pending><MirrorAction Source=\"" + pending + "\" /></Pending></Mirror>" +
                 "<Mirror From=\"" + Path.Combine(source, "gone") + "\" To=\"" + destination + "\" />");
 
-            ListView list = find<ListView>(form, "listView1");
+            ListView list = Helpers.Find<ListView>(form, "listView1");
             Assert.Equal(new[] { source, destination, "Waiting", "1" }, new[] { 0, 1, 2, 3 }.Select(i => list.Items[0].SubItems[i].Text));
             Assert.Equal("FromNotFound", list.Items[1].SubItems[2].Text);
             Assert.Equal(new Rectangle(120, 80, 640, 300), form.Bounds);
@@ -77,7 +67,7 @@ namespace Mitano.Tests
             Helpers.Write(source, "a.txt", "a");
             start(1, "<Mirror From=\"" + source + "\" To=\"" + destination + "\" />");
 
-            pumpUntil(() => File.Exists(Path.Combine(destination, "a.txt")));
+            Helpers.WaitFor(() => File.Exists(Path.Combine(destination, "a.txt")));
         }
 
         [Fact]

@@ -304,6 +304,7 @@ namespace Mitano
         {
             App App = (App)base.CopyTo(Destination);
             App.HideOnMinimise = HideOnMinimise;
+            App.TrayOnMinimise = TrayOnMinimise;
             App.CloseOnEject = CloseOnEject;
             App.CheckForNewVersion = CheckForNewVersion;
             App.IgnoreExt = IgnoreExt;

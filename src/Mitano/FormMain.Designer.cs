@@ -65,6 +65,7 @@ namespace Mitano
             this.listView1.TabIndex = 0;
             this.listView1.UseCompatibleStateImageBehavior = false;
             this.listView1.View = System.Windows.Forms.View.Details;
+            this.listView1.DoubleClick += new System.EventHandler(this.edit_Click);
             // 
             // columnFrom
             // 
@@ -110,6 +111,7 @@ namespace Mitano
             this.settings.TabIndex = 6;
             this.settings.Text = "Se&ttings...";
             this.settings.UseVisualStyleBackColor = true;
+            this.settings.Click += new System.EventHandler(this.settings_Click);
             // 
             // stop
             // 
@@ -159,6 +161,7 @@ namespace Mitano
             this.edit.TabIndex = 1;
             this.edit.Text = "&Edit...";
             this.edit.UseVisualStyleBackColor = true;
+            this.edit.Click += new System.EventHandler(this.edit_Click);
             // 
             // add
             // 
@@ -168,6 +171,7 @@ namespace Mitano
             this.add.TabIndex = 0;
             this.add.Text = "&Add...";
             this.add.UseVisualStyleBackColor = true;
+            this.add.Click += new System.EventHandler(this.add_Click);
             // 
             // timerUpdate
             // 

@@ -127,6 +127,36 @@ namespace Mitano
             refreshList();
         }
 
+        private void add_Click(object sender, EventArgs e)
+        {
+            using (FormMirror Form = new FormMirror(app, null))
+                Form.ShowDialog(this);
+            refreshList();
+        }
+
+        private void edit_Click(object sender, EventArgs e)
+        {
+            Mirror Mirror = selectedMirror();
+            if (Mirror == null)
+                return;
+
+            using (FormMirror Form = new FormMirror(app, Mirror))
+                Form.ShowDialog(this);
+            refreshList();
+        }
+
+        private void settings_Click(object sender, EventArgs e)
+        {
+            using (FormSettings Form = new FormSettings(app))
+            {
+                if (Form.ShowDialog(this) != DialogResult.OK)
+                    return;
+            }
+
+            timerUpdate.Interval = app.UpdateInterval * 1000;
+            app.InitLog();
+        }
+
         private void remove_Click(object sender, EventArgs e)
         {
             Mirror Mirror = selectedMirror();
