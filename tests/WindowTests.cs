@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Mitano.Common;
 using Mitano.Controls;
@@ -70,6 +71,43 @@ namespace Mitano.Tests
             Helpers.WaitFor(() => File.Exists(Path.Combine(destination, "a.txt")));
         }
 
+        private void deviceChange(int Event, char Drive)
+        {
+            // DEV_BROADCAST_VOLUME as Windows builds it: size, device type 2 (volume), reserved, unit mask, flags.
+            IntPtr volume = Marshal.AllocHGlobal(18);
+            Marshal.Copy(new[] { 18, 2, 0, 1 << (Drive - 'A') }, 0, volume, 4);
+            Marshal.WriteInt16(volume, 16, 0);
+            handMessage(Message.Create(form.Handle, 0x0219, (IntPtr)Event, volume));
+            Marshal.FreeHGlobal(volume);
+        }
+
+        private void handMessage(Message Message)
+        {
+            typeof(FormMain).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { Message });
+        }
+
+        [Fact]
+        public void ArrivingDriveRunsItsMirrorsAndRemovedDriveDisconnectsThem()
+        {
+            Environment.SetEnvironmentVariable("WMI_LOGICAL_DISKS", "E=1A2B3C4D");
+            string other = Helpers.NewFolder();
+            Helpers.Write(source, "a.txt", "a");
+            Helpers.Write(other, "b.txt", "b");
+            start(600, "<Mirror From=\"" + source + "\" To=\"" + destination + "\" SerialFrom=\"1A2B3C4D\" />" +
+                "<Mirror From=\"" + other + "\" To=\"" + destination + "\" />");
+
+            deviceChange(0x8000, 'E');
+            Helpers.WaitFor(() => File.Exists(Path.Combine(destination, "a.txt")));
+            Assert.False(File.Exists(Path.Combine(destination, "b.txt")));
+
+            Directory.Delete(source, true);
+            deviceChange(0x8004, 'E');
+            ListView list = Helpers.Find<ListView>(form, "listView1");
+            Assert.Equal("FromNotFound", list.Items[0].SubItems[2].Text);
+            Assert.Equal("Waiting", list.Items[1].SubItems[2].Text);
+            Environment.SetEnvironmentVariable("WMI_LOGICAL_DISKS", null);
+        }
+
         [Fact]
         public void ShowMeMessageBringsTheHiddenWindowBack()
         {
@@ -78,8 +116,7 @@ namespace Mitano.Tests
             form.Hide();
             int showMe = (int)typeof(App).Assembly.GetType("Mitano.NativeMethods").GetField("WM_SHOWME").GetValue(null);
 
-            typeof(FormMain).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form, new object[] { Message.Create(form.Handle, showMe, IntPtr.Zero, IntPtr.Zero) });
+            handMessage(Message.Create(form.Handle, showMe, IntPtr.Zero, IntPtr.Zero));
 
             Assert.True(form.Visible);
             Assert.Equal(FormWindowState.Normal, form.WindowState);
