@@ -198,6 +198,9 @@ public class PassportConnection
 
             if (CheckPassportAuthentication(resp))
             {
+                // The challenge is closed first, or its connection stays taken.
+                resp.Close();
+
                 // Passport authentication is required
                 string loginUrl = GetPassportLoginUrl();
                 string token = GetPassportToken(loginUrl);
@@ -273,11 +276,14 @@ public class PassportConnection
     /// <returns></returns>
     private string GetPassportLoginUrl()
     {
-        // This fixed endpoint answers with a PassportURLs header that names the login url.
-        HttpWebRequest rq = CreateRequest(new InternalWebRequest("GET", "https://nexus.passport.com/rdr/pprdr.asp"));
+        // This endpoint answers with a PassportURLs header that names the login url; the setting
+        // PASSPORT_NEXUS_URL points it at another server.
+        string nexus = Environment.GetEnvironmentVariable("PASSPORT_NEXUS_URL") ?? "https://nexus.passport.com/rdr/pprdr.asp";
+        HttpWebRequest rq = CreateRequest(new InternalWebRequest("GET", nexus));
         HttpWebResponse rs = SendRequest(rq);
 
         string h = rs.Headers["PassportURLs"];
+        rs.Close();
         if (string.IsNullOrEmpty(h))
             throw new PassportException(PassportException.Reason.Protocol, "Expected header PassportURLs in GetPassportLoginUrl");
 
@@ -324,6 +330,7 @@ public class PassportConnection
             // A 401 from the login url becomes an Authentication failure. Any other web error is
             // rethrown unchanged.
             resp = (HttpWebResponse)ex.Response;
+            resp.Close();
 
             if (resp.StatusCode == HttpStatusCode.Unauthorized)
                 throw new PassportException(PassportException.Reason.Authentication,
@@ -333,6 +340,7 @@ public class PassportConnection
         }
 
         string h = resp.Headers["Authentication-Info"];
+        resp.Close();
         if (string.IsNullOrEmpty(h))
             throw new PassportException(PassportException.Reason.Protocol, "Expected header Authentication-Info in GetPassportToken");
 

@@ -76,6 +76,7 @@ namespace Mitano
             // cookies are dropped.
             connection = new SkyDriveConnection(account.Text, password.Text);
             connection.ContentRetrieved += new SkyDriveConnection.SkyDriveContentCompleted(_SkyDrive_ContentCompleted);
+            connection.SkyDriveError += new SkyDriveConnection.SkyDriveException(_SkyDrive_Error);
             connection.GetFoldersAsync(null);
         }
 
@@ -114,6 +115,26 @@ namespace Mitano
         }
 
         /// <summary>
+        /// Shows why the folders could not be retrieved, a wrong password say.
+        /// </summary>
+        private void _SkyDrive_Error(SkyDriveConnection sender, object Arg, Exception ex)
+        {
+            MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+
+        /// <summary>
+        /// Makes a new folder under the selected one and lists it.
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void button1_Click(object sender, EventArgs e)
+        {
+            TreeNode node = treeView1.SelectedNode;
+            connection.SendRequest((string)node.Tag + "/New Folder", "MKCOL").Close();
+            connection.GetFolderContentAsync(node, (string)node.Tag);
+        }
+
+        /// <summary>
         /// Requests the folder content when a node is expanded.
         /// </summary>
         /// <param name="sender"></param>
@@ -136,6 +157,7 @@ namespace Mitano
         private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)
         {
             ok.Enabled = true;
+            button1.Enabled = true;
         }
 
         /// <summary>

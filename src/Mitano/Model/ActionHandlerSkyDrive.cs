@@ -77,9 +77,9 @@ namespace Mitano.Model
             fileIn.Close();
             output.Close();
 
-            // The upload completes only when the response is requested. An error status throws a
-            // WebException here.
-            req.GetResponse();
+            // The upload completes only when the response is requested, and is closed so that its
+            // connection serves the next one. An error status throws a WebException here.
+            req.GetResponse().Close();
         }
 
         public override void Copy(Image Image, bool Rotate, int ResizeWidth, string Destination)
@@ -98,13 +98,22 @@ namespace Mitano.Model
         }
 
         /// <summary>
-        /// Creating SkyDrive folders is not supported.
+        /// Creates a SkyDrive folder, creating top-folders as required; the root folder must exist.
         /// </summary>
         /// <param name="Name">The folder path.</param>
         /// <returns></returns>
         public override bool CreateFolder(string Name)
         {
-            throw new NotSupportedException();
+            int i = Name.LastIndexOf('/');
+            if (i < 0)
+            {
+                return (true);
+            }
+
+            // Parents first; a folder that is already there is answered 405 and left as it is.
+            CreateFolder(Name.Substring(0, i));
+            connection.SendRequest(connection.GetUrl(Name), "MKCOL").Close();
+            return (true);
         }
 
         /// <summary>
