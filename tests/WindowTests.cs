@@ -109,6 +109,20 @@ namespace Mitano.Tests
         }
 
         [Fact]
+        public void NewerPublishedVersionSlidesInANote()
+        {
+            string version = Helpers.Write(config, "version.xml", "<App Name=\"Mitano\" Version=\"9.9.0\" Url=\"http://127.0.0.1/\" />");
+            Environment.SetEnvironmentVariable("MITANO_VERSION_URL", new Uri(version).AbsoluteUri);
+            start(600, "");
+            Environment.SetEnvironmentVariable("MITANO_VERSION_URL", null);
+
+            Helpers.WaitFor(() => Application.OpenForms.OfType<FormNotifyNewVersion>().Any());
+            FormNotifyNewVersion note = Application.OpenForms.OfType<FormNotifyNewVersion>().Single();
+            Assert.StartsWith("Version 9.9.0 of Mitano", Helpers.Find<TextBox>(note, "textBox1").Text);
+            note.Close();
+        }
+
+        [Fact]
         public void ShowMeMessageBringsTheHiddenWindowBack()
         {
             start(600, "");

@@ -42,6 +42,20 @@ namespace Mitano
             timerUpdate.Interval = app.UpdateInterval * 1000;
             timerUpdate.Start();
             refreshList();
+
+            // The setting MITANO_VERSION_URL gives the address of the version element.
+            string versionUrl = Environment.GetEnvironmentVariable("MITANO_VERSION_URL");
+            if (app.CheckForNewVersion && !string.IsNullOrEmpty(versionUrl))
+            {
+                store.NewVersion += new AppStoreEvent(store_NewVersion);
+                store.CheckForNewVersion(versionUrl);
+            }
+        }
+
+        private void store_NewVersion(object sender, EventArgs e)
+        {
+            // The note shows itself, until it is closed.
+            new FormNotifyNewVersion(((NewVersionEventArgs)e).AppXml);
         }
 
         private void FormMain_FormClosing(object sender, FormClosingEventArgs e)

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Xml;
 using System.Xml.Serialization;
 
 namespace Mitano.Controls
@@ -55,6 +57,38 @@ namespace Mitano.Controls
             if (App is IHasFormState)
                 ((IHasFormState)App).InitFormState(this);
             return App;
+        }
+
+        /// <summary>
+        /// Raised with the version element when a newer version is published.
+        /// </summary>
+        public event AppStoreEvent NewVersion;
+
+        /// <summary>
+        /// Reads the version element at Url in the background and raises NewVersion when its
+        /// Version is newer than this program's; a failed read is let go.
+        /// </summary>
+        public void CheckForNewVersion(string Url)
+        {
+            WebClient client = new WebClient();
+            client.DownloadStringCompleted += new DownloadStringCompletedEventHandler(client_DownloadStringCompleted);
+            client.DownloadStringAsync(new Uri(Url));
+        }
+
+        private void client_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
+        {
+            try
+            {
+                XmlDocument document = new XmlDocument();
+                document.LoadXml(e.Result);
+                Version version = new Version(document.DocumentElement.GetAttribute("Version"));
+                if (version > typeof(AppStore).Assembly.GetName().Version && NewVersion != null)
+                    NewVersion(this, new NewVersionEventArgs(document.DocumentElement));
+            }
+            catch (Exception E)
+            {
+                Console.WriteLine("AppStore.CheckForNewVersion() Exception: {0}", E.Message);
+            }
         }
 
         public void StoreXML(AppBase App)

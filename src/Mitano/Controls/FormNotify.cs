@@ -108,7 +108,9 @@ namespace Mitano.Controls {
 				timer.Interval = 10;
 				timer.Tick += new EventHandler(timer_Tick0);
 				this.Left = Screen.PrimaryScreen.WorkingArea.Width - this.Width;
-				this.Height = 0;
+				// Mono cannot lay out a window of no height (its docked panel comes out 65534 high
+				// and every paint fails), so there the note slides in at its full height.
+				if(Type.GetType("Mono.Runtime") == null) this.Height = 0;
 				timer.Start();
 				base.Show();
 			}
