@@ -65,6 +65,17 @@ namespace Mitano.Tests
         }
 
         [Fact]
+        public void WatcherQueuesNewFilesAndDropsDeletedOnes()
+        {
+            Mirror Mirror = Helpers.AddMirror(app, source, destination);
+
+            string added = Helpers.Write(source, "new.txt", "n");
+            Helpers.WaitFor(() => Mirror.ActionsPending == 1);
+            File.Delete(added);
+            Helpers.WaitFor(() => Mirror.ActionsPending == 0);
+        }
+
+        [Fact]
         public void DailyLimitKeepsTheRestQueued()
         {
             app.MaxFiles = 1;

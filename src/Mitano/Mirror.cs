@@ -804,9 +804,6 @@ namespace Mitano
             {
                 log.WriteFormat(LogLevel.Detail, "Deleted {0}: '{1}'", this.Id, e.FullPath);
 
-                if (ShouldIgnore(e.FullPath).Category != IgnoreReason.None)
-                    return;
-
                 // Only a pending action is dropped; a copy already at the destination is kept.
                 MirrorAction a = FindAction(e.FullPath);
                 if (a != null)
