@@ -44,7 +44,7 @@ namespace Mitano
         }
 
         /// <summary>
-        /// Sets the file logger from the log settings, in place of the one set before
+        /// Sets the file logger from the log settings, in place of the one set before.
         /// </summary>
         public void InitLog()
         {
