@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.Remoting.Messaging;
 using Mitano.Common;
 using Mitano.Controls;
 using Xunit;
