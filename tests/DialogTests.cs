@@ -23,6 +23,7 @@ namespace Mitano.Tests
 
         private static FormMirror open(App App, Mirror Mirror)
         {
+            Helpers.PostToThisThread();
             FormMirror Form = new FormMirror(App, Mirror);
             Form.Show();
             return Form;

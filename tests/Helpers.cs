@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -40,6 +41,18 @@ namespace Mitano.Tests
                 Thread.Sleep(50);
                 Application.DoEvents();
             }
+        }
+
+        /// <summary>
+        /// Under Mono every WindowsFormsSynchronizationContext posts to one control, made on the thread
+        /// of the first window. The program has that one thread; xunit may run a later test on another,
+        /// whose DoEvents would never see a worker's report. This makes that control anew on this thread.
+        /// </summary>
+        public static void PostToThisThread()
+        {
+            Control control = new Control();
+            control.CreateControl();
+            typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, control);
         }
 
         public static T Find<T>(Control Parent, string Name) where T : Control

@@ -50,6 +50,7 @@ namespace Mitano.Tests
         [Fact]
         public void BrowseSignsInListsLibrariesAndMakesANewFolder()
         {
+            Helpers.PostToThisThread();
             FormSkyDrive Form = new FormSkyDrive();
             Form.Show();
             Helpers.Find<TextBox>(Form, "account").Text = "me@example.com";

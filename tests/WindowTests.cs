@@ -35,6 +35,7 @@ namespace Mitano.Tests
             Helpers.Write(Path.Combine(config, "Mitano"), "Mitano.xml",
                 "<App UpdateInterval=\"" + UpdateInterval + "\"><Mirrors>" + Mirrors + "</Mirrors>" +
                 "<State Left=\"120\" Top=\"80\" Width=\"640\" Height=\"300\" /></App>");
+            Helpers.PostToThisThread();
             form = new FormMain();
             form.Show();
             Application.DoEvents();
