@@ -222,7 +222,10 @@ public class PassportConnection
         {
             // The error response is logged and returned rather than rethrown, so callers receive
             // the non-success HttpWebResponse. Its body has already been read here for the trace.
+            // When no response came at all, e.g. the server could not be reached, the error is rethrown.
             Trace.WriteLine(string.Format("WebException: {0}", ex.Message));
+            if (ex.Response == null)
+                throw;
             StreamReader sr = new StreamReader(ex.Response.GetResponseStream(), true);
             string data = sr.ReadToEnd();
             Trace.WriteLine(data);
@@ -328,8 +331,10 @@ public class PassportConnection
         catch (WebException ex)
         {
             // A 401 from the login url becomes an Authentication failure. Any other web error is
-            // rethrown unchanged.
+            // rethrown unchanged, as is one that brought no response at all.
             resp = (HttpWebResponse)ex.Response;
+            if (resp == null)
+                throw;
             resp.Close();
 
             if (resp.StatusCode == HttpStatusCode.Unauthorized)

@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using Mitano.Model;
 using Xunit;
@@ -98,6 +100,46 @@ namespace Mitano.Tests
 
             Assert.Equal("a", File.ReadAllText(Path.Combine(server.Root, "Documents", "Backup", "a.txt")));
             Assert.Equal("b", File.ReadAllText(Path.Combine(server.Root, "Documents", "Backup", "sub", "b.txt")));
+        }
+
+        [Fact]
+        public void AMirrorWhoseServerRefusesOrCannotBeReachedIsNotFoundAtStart()
+        {
+            App app = new App();
+            Mirror refused = skyDriveMirror(app, "wrong");
+            Mirror unreached = skyDriveMirror(app, "secret");
+            app.Init();
+            app.Connect();
+            Assert.Equal(MirrorStatus.ToNotFound, refused.Status);
+            Assert.Equal(MirrorStatus.Waiting, unreached.Status);
+
+            string service = Environment.GetEnvironmentVariable("SKYDRIVE_SERVICE_URL");
+            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            closed.Stop();
+            Environment.SetEnvironmentVariable("SKYDRIVE_SERVICE_URL", "http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port + "/SkyDocsService.svc");
+            try
+            {
+                app.Connect();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("SKYDRIVE_SERVICE_URL", service);
+            }
+            Assert.Equal(MirrorStatus.ToNotFound, unreached.Status);
+
+            app.Connect();
+            Assert.Equal(MirrorStatus.Waiting, unreached.Status);
+        }
+
+        private Mirror skyDriveMirror(App App, string Password)
+        {
+            Mirror Mirror = new Mirror(App.IgnoreExt, App.IgnorePath, App.MaxFileSize, App.MaxFolderDepth, App.MaxFiles);
+            Mirror.SetFrom(MirrorMedia.Folder, Helpers.NewFolder());
+            Mirror.SetTo(MirrorMedia.SkyDrive, "Documents/Backup");
+            Mirror.SetToAccount("me@example.com", Password);
+            App.Mirrors.Add(Mirror);
+            return Mirror;
         }
     }
 }

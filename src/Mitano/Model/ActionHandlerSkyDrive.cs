@@ -124,9 +124,20 @@ namespace Mitano.Model
         public override bool Exists(string Source)
         {
             // Only the root folder segment is checked, so any path under an existing root folder
-            // reports true.
-            string path = connection.GetUrl(Source);
-            return (!string.IsNullOrEmpty(path));
+            // reports true. A server that can't be reached or signed in to finds nothing.
+            try
+            {
+                string path = connection.GetUrl(Source);
+                return (!string.IsNullOrEmpty(path));
+            }
+            catch (WebException)
+            {
+                return (false);
+            }
+            catch (PassportException)
+            {
+                return (false);
+            }
         }
     }
 }
