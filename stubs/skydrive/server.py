@@ -21,7 +21,6 @@ import secrets
 import ssl
 import subprocess
 import sys
-import tempfile
 import threading
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 from urllib.parse import quote, unquote, urlsplit
@@ -159,10 +158,14 @@ class Handler(BaseHTTPRequestHandler):
 
 
 def certificate():
-    """A self-signed certificate for localhost, trusted by Mono for this user."""
-    folder = tempfile.mkdtemp()
+    """A self-signed certificate for localhost, trusted by Mono for this user. It is kept in the user's
+    config folder and used again on the next start: Mono would check a new one against the old."""
+    folder = os.path.join(os.environ.get('XDG_CONFIG_HOME') or os.path.expanduser('~/.config'), 'skydrive-stand-in')
     cert, key = os.path.join(folder, 'cert.pem'), os.path.join(folder, 'key.pem')
-    subprocess.run(['openssl', 'req', '-x509', '-newkey', 'rsa:2048', '-nodes', '-keyout', key, '-out', cert, '-days', '2',
+    if os.path.exists(cert):
+        return cert, key
+    os.makedirs(folder, exist_ok=True)
+    subprocess.run(['openssl', 'req', '-x509', '-newkey', 'rsa:2048', '-nodes', '-keyout', key, '-out', cert, '-days', '3650',
                     '-subj', '/CN=localhost', '-addext', 'subjectAltName=DNS:localhost,IP:127.0.0.1'],
                    check=True, capture_output=True)
     subprocess.run(['cert-sync', '--quiet', '--user', cert], check=True, capture_output=True)
