@@ -90,7 +90,8 @@ namespace Mitano.Tests
         [Fact]
         public void ArrivingDriveRunsItsMirrorsAndRemovedDriveDisconnectsThem()
         {
-            Environment.SetEnvironmentVariable("WMI_LOGICAL_DISKS", "E=1A2B3C4D");
+            // F is an empty optical drive, with no volume serial.
+            Environment.SetEnvironmentVariable("WMI_LOGICAL_DISKS", "E=1A2B3C4D;F=");
             string other = Helpers.NewFolder();
             Helpers.Write(source, "a.txt", "a");
             Helpers.Write(other, "b.txt", "b");
@@ -102,8 +103,12 @@ namespace Mitano.Tests
             Assert.False(File.Exists(Path.Combine(destination, "b.txt")));
 
             Directory.Delete(source, true);
-            deviceChange(0x8004, 'E');
             ListView list = Helpers.Find<ListView>(form, "listView1");
+            // G was never seen and F has no serial: neither touches the mirror nor stops a later removal.
+            deviceChange(0x8004, 'G');
+            deviceChange(0x8004, 'F');
+            Assert.Equal("Waiting", list.Items[0].SubItems[2].Text);
+            deviceChange(0x8004, 'E');
             Assert.Equal("FromNotFound", list.Items[0].SubItems[2].Text);
             Assert.Equal("Waiting", list.Items[1].SubItems[2].Text);
             Environment.SetEnvironmentVariable("WMI_LOGICAL_DISKS", null);

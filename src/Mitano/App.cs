@@ -350,6 +350,8 @@ namespace Mitano
             ManagementObjectSearcher searcher = new ManagementObjectSearcher("select * from win32_logicaldisk");
             foreach (ManagementObject queryObj in searcher.Get())
             {
+                // A drive with no volume serial, an empty optical drive say, is kept with none.
+                serial = "";
                 try
                 {
                     drive = queryObj["DeviceID"].ToString().Substring(0, 1);
@@ -395,8 +397,7 @@ namespace Mitano
                 string s;
                 foreach (string drive in Removed)
                 {
-                    s = devices[drive];
-                    if (s == "")
+                    if (!devices.TryGetValue(drive, out s) || s == "")
                         continue;
 
                     foreach (Mirror Mirror in Mirrors)

@@ -2,7 +2,8 @@
 // NotImplementedException. It holds only the members that Mitano's App calls, and answers the
 // class win32_logicaldisk (DeviceID, VolumeSerialNumber) from the logical disks that the
 // environment variable WMI_LOGICAL_DISKS lists as letter=serial pairs, e.g. "E=1A2B3C4D;F=00C0FFEE".
-// With the variable unset there are no disks.
+// A letter with no serial, "G=", is a drive with no volume (an empty optical drive), whose serial is
+// null as WMI gives it. With the variable unset there are no disks.
 using System.Collections.Generic;
 
 namespace System.Management
@@ -59,7 +60,8 @@ namespace System.Management
             foreach (string pair in list.Split(new char[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 string[] part = pair.Split('=');
-                disks.Add(new ManagementObject(part[0].Trim().Substring(0, 1).ToUpper() + ":", part[1].Trim()));
+                string serial = part[1].Trim();
+                disks.Add(new ManagementObject(part[0].Trim().Substring(0, 1).ToUpper() + ":", serial == "" ? null : serial));
             }
             return disks.ToArray();
         }
