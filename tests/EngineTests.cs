@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -25,6 +26,13 @@ namespace Mitano.Tests
             Assert.Equal("a", File.ReadAllText(Path.Combine(destination, "a.txt")));
             Assert.Equal("b", File.ReadAllText(Path.Combine(destination, "sub", "b.txt")));
             Assert.Equal(0, Mirror.ActionsPending);
+
+            // A folder named in Latin-1, as an old drive gives it, can't be opened by its name under
+            // Mono, and the scan fails: it is not taken as done.
+            Process.Start("bash", "-c \"mkdir " + source + "/$'F\\xfcr'\"").WaitForExit();
+            Mirror.Verify();
+            Helpers.WaitFor(() => Mirror.Status == MirrorStatus.Waiting);
+            Assert.Equal(DateTime.MinValue, Mirror.MonitoredTo);
         }
 
         [Fact]
@@ -97,6 +105,10 @@ namespace Mitano.Tests
             Helpers.Write(source, Path.Combine(video, "VIDEO_TS.VOB"), "menu");
             Helpers.Write(source, Path.Combine(video, "VTS_01_1.VOB"), "one");
             Helpers.Write(source, Path.Combine(video, "VTS_01_2.VOB"), "two");
+            // A VOB with a one-letter name is no part of the set, and the scan goes past it.
+            Helpers.Write(source, "a.vob", "a");
+            // A longer file joined before is written over whole.
+            File.SetLastWriteTime(Helpers.Write(destination, "Holiday.VOB", "0123456789"), DateTime.Now.AddDays(-1));
             Mirror Mirror = Helpers.AddMirror(app, source, destination);
             Mirror.MergeVobFiles = true;
             Mirror.Verify();
@@ -120,6 +132,12 @@ namespace Mitano.Tests
 
             using (Image copy = Image.FromFile(Path.Combine(destination, "photo.jpg")))
                 Assert.Equal(new Size(5, 10), copy.Size);
+            // A turned photo is marked upright, and is not turned again.
+            using (Image photo = Image.FromFile(Path.Combine(source, "photo.jpg")))
+            {
+                Assert.True(ExifHelper.RotatePerExif(photo));
+                Assert.False(ExifHelper.RotatePerExif(photo));
+            }
         }
 
         [Fact]

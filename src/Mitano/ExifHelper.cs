@@ -26,7 +26,7 @@ namespace Mitano
                 return false;
 
             Image.RotateFlip(flip);
-            item.Value = Encoding.ASCII.GetBytes("1");//Strip orientation exif
+            item.Value = new byte[] { 1, 0 };//Strip orientation exif: a short of 1, as ToUInt16 reads it
             item.Len = item.Value.Length;
             Image.SetPropertyItem(item);
             return true;

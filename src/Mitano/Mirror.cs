@@ -119,7 +119,8 @@ namespace Mitano
 
         public void ClearPending()
         {
-            pending.Clear();
+            lock (sync)
+                pending.Clear();
         }
 
         /// <summary>
@@ -260,7 +261,8 @@ namespace Mitano
                 pending.RemoveAll(removeDone);
                 // remove if it has been marked to remove
 
-                if (!e.Cancelled)
+                // A scan that was stopped or failed leaves monitoredTo, so the next one looks again.
+                if (!e.Cancelled && e.Error == null)
                     monitoredTo = DateTime.Now;
 
                 caughtUp = true;
@@ -404,8 +406,8 @@ namespace Mitano
             {
                 string filename = Path.GetFileNameWithoutExtension(Filename);
                 // Only the part whose name ends in "_1" is copied when merging; every other vob
-                // part is skipped. A name shorter than two characters makes Substring throw.
-                if (filename.Substring(filename.Length - 2) != "_1")
+                // part is skipped.
+                if (!filename.EndsWith("_1", StringComparison.Ordinal))
                     return IgnoreReason.Merge;
             }
 
@@ -647,15 +649,18 @@ namespace Mitano
         {
             // remove if extension is no more monitored...
             List<MirrorAction> toBeRemoved = new List<MirrorAction>();
-            foreach (MirrorAction a in pending)
+            lock (sync)
             {
-                if (ShouldIgnore(a.Source).Category != IgnoreReason.None)
-                    toBeRemoved.Add(a);
-            }
+                foreach (MirrorAction a in pending)
+                {
+                    if (ShouldIgnore(a.Source).Category != IgnoreReason.None)
+                        toBeRemoved.Add(a);
+                }
 
-            foreach (MirrorAction n in toBeRemoved)
-            {
-                pending.Remove(n);
+                foreach (MirrorAction n in toBeRemoved)
+                {
+                    pending.Remove(n);
+                }
             }
         }
 
@@ -702,6 +707,7 @@ namespace Mitano
                 watch.Created -= watch_Created;
                 watch.Renamed -= watch_Renamed;
                 watch.Deleted -= watch_Deleted;
+                watch.Dispose();
             }
             watch = new FileSystemWatcher(from);
             watch.Changed += watch_Changed;

@@ -55,10 +55,11 @@ namespace Mitano {
 
 				Handler.CreateFolder(Path.GetDirectoryName(dest));
 
-				// move an existing copy under the previous name to the new name
+				// move an existing copy under the previous name to the new name, unless a copy
+				// already stands under the new name; the copy below then brings it up to date
 				if(!String.IsNullOrEmpty(RenamedFrom)) {
 					string destName = Mirror.GetDestination(RenamedFrom);
-					if(File.Exists(destName))
+					if(File.Exists(destName) && !File.Exists(dest))
 						Handler.Move(destName, dest);
 				}
 
@@ -66,7 +67,8 @@ namespace Mitano {
 				// other JPEGs are copied byte for byte.
 				if(isJpeg(Source)) {
 					if(Mirror.RotateAsPerExif || Mirror.ResizeWidth > 0) {
-						Handler.Copy(Image.FromFile(Source), Mirror.RotateAsPerExif, Mirror.ResizeWidth, dest);
+						using(Image image = Image.FromFile(Source))
+							Handler.Copy(image, Mirror.RotateAsPerExif, Mirror.ResizeWidth, dest);
 						Mirror.CopyDone();
 						return;
 					}

@@ -53,8 +53,10 @@ namespace Mitano.Model
             }
 
             // The image is always written as JPEG, whatever the source format or the destination
-            // extension.
+            // extension. A resized copy made here is let go here; the caller's image is its own.
             Image.Save(Destination, ImageFormat.Jpeg);
+            if (ResizeWidth > 0)
+                Image.Dispose();
         }
 
         /// <summary>
@@ -75,28 +77,28 @@ namespace Mitano.Model
         /// <param name="Destination">The single destination file.</param>
         public override void Join(string[] Source, string Destination)
         {
-            FileStream output = new FileStream(Destination, FileMode.OpenOrCreate, FileAccess.Write);
-            // This sorts the caller's array in place, using culture-aware string order. Parts must
-            // sort in join order: "a.001" comes before "a.002", but "a.10" sorts before "a.9".
-            Array.Sort(Source);
-
-            foreach (string file in Source)
+            using (FileStream output = new FileStream(Destination, FileMode.Create, FileAccess.Write))
             {
-                FileStream input = new FileStream(file, FileMode.Open, FileAccess.Read);
-                int i = 0;
-                byte[] buffer = new byte[4096];
+                // This sorts the caller's array in place, using culture-aware string order. Parts must
+                // sort in join order: "a.001" comes before "a.002", but "a.10" sorts before "a.9".
+                Array.Sort(Source);
 
-                // A Read result of 0 marks end of file. Only the i bytes actually read are
-                // written, so a short last block adds no padding.
-                while ((i = input.Read(buffer, 0, 4096)) > 0)
+                foreach (string file in Source)
                 {
-                    output.Write(buffer, 0, i);
+                    using (FileStream input = new FileStream(file, FileMode.Open, FileAccess.Read))
+                    {
+                        int i = 0;
+                        byte[] buffer = new byte[4096];
+
+                        // A Read result of 0 marks end of file. Only the i bytes actually read are
+                        // written, so a short last block adds no padding.
+                        while ((i = input.Read(buffer, 0, 4096)) > 0)
+                        {
+                            output.Write(buffer, 0, i);
+                        }
+                    }
                 }
-
-                input.Close();
             }
-
-            output.Close();
         }
 
         /// <summary>
