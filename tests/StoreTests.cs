@@ -71,6 +71,11 @@ namespace Mitano.Tests
             Helpers.WaitFor(() => Mirror.Status == MirrorStatus.Waiting);
 
             Assert.Contains(File.ReadAllLines(log), l => l.EndsWith("Detail\tCatchup " + Mirror.Id + " Finished"));
+
+            // A log file in a folder that is gone loses its lines, not the decisions.
+            app.LogFile = Path.Combine(destination, "gone", "mitano.log");
+            app.InitLog();
+            Assert.Equal(IgnoreReason.Extension, Mirror.ShouldIgnore(tmp).Category);
         }
 
         [Fact]

@@ -42,7 +42,13 @@ namespace Mitano.Common
 
         private void append(string Kind, string Message)
         {
-            File.AppendAllText(path, string.Format("{0:yyyy-MM-dd HH:mm:ss}\t{1}\t{2}{3}", DateTime.Now, Kind, Message, Environment.NewLine));
+            // A log file that can't be written, in a folder that is gone say, loses the line; the
+            // mirror that wrote it goes on.
+            try
+            {
+                File.AppendAllText(path, string.Format("{0:yyyy-MM-dd HH:mm:ss}\t{1}\t{2}{3}", DateTime.Now, Kind, Message, Environment.NewLine));
+            }
+            catch (IOException) { }
         }
     }
 }
