@@ -108,16 +108,16 @@ namespace Mitano.Tests
             App app = new App();
             Mirror refused = skyDriveMirror(app, "wrong");
             Mirror unreached = skyDriveMirror(app, "secret");
+            Mirror missing = skyDriveMirror(app, "secret");
+            missing.SetTo(MirrorMedia.SkyDrive, "Documents/Missing/Backup");
             app.Init();
             app.Connect();
             Assert.Equal(MirrorStatus.ToNotFound, refused.Status);
             Assert.Equal(MirrorStatus.Waiting, unreached.Status);
+            Assert.Equal(MirrorStatus.ToNotFound, missing.Status);
 
             string service = Environment.GetEnvironmentVariable("SKYDRIVE_SERVICE_URL");
-            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
-            closed.Start();
-            closed.Stop();
-            Environment.SetEnvironmentVariable("SKYDRIVE_SERVICE_URL", "http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port + "/SkyDocsService.svc");
+            Environment.SetEnvironmentVariable("SKYDRIVE_SERVICE_URL", "http://127.0.0.1:" + freePort() + "/SkyDocsService.svc");
             try
             {
                 app.Connect();
@@ -130,6 +130,15 @@ namespace Mitano.Tests
 
             app.Connect();
             Assert.Equal(MirrorStatus.Waiting, unreached.Status);
+        }
+
+        private static int freePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
 
         private Mirror skyDriveMirror(App App, string Password)

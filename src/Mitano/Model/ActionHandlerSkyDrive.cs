@@ -65,17 +65,17 @@ namespace Mitano.Model
             httpReq.Headers.Add("Translate: f");
             httpReq.AllowWriteStreamBuffering = true;
 
-            Stream output = req.GetRequestStream();
-            FileStream fileIn = new FileStream(Source, FileMode.Open, FileAccess.Read);
-            int i = 0;
-            byte[] buffer = new byte[4096];
-            // The file is streamed into the request body in 4096-byte blocks.
-            while ((i = fileIn.Read(buffer, 0, 4096)) > 0)
+            using (Stream output = req.GetRequestStream())
+            using (FileStream fileIn = new FileStream(Source, FileMode.Open, FileAccess.Read))
             {
-                output.Write(buffer, 0, i);
+                int i = 0;
+                byte[] buffer = new byte[4096];
+                // The file is streamed into the request body in 4096-byte blocks.
+                while ((i = fileIn.Read(buffer, 0, 4096)) > 0)
+                {
+                    output.Write(buffer, 0, i);
+                }
             }
-            fileIn.Close();
-            output.Close();
 
             // The upload completes only when the response is requested, and is closed so that its
             // connection serves the next one. An error status throws a WebException here.
@@ -123,12 +123,17 @@ namespace Mitano.Model
         /// <returns></returns>
         public override bool Exists(string Source)
         {
-            // Only the root folder segment is checked, so any path under an existing root folder
-            // reports true. A server that can't be reached or signed in to finds nothing.
+            // The root folder is looked up, then the path below it is asked for; a missing one is
+            // answered 404. A server that can't be reached or signed in to finds nothing.
             try
             {
                 string path = connection.GetUrl(Source);
-                return (!string.IsNullOrEmpty(path));
+                if (string.IsNullOrEmpty(path))
+                    return (false);
+
+                HttpWebResponse resp = connection.SendRequest(path, "PROPFIND");
+                resp.Close();
+                return (resp.StatusCode != HttpStatusCode.NotFound);
             }
             catch (WebException)
             {
