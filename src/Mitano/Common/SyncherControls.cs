@@ -79,7 +79,7 @@ namespace Mitano.Controls
         /// <summary>
         /// Save data where the application folder is located
         /// </summary>
-        Same = (int)2002,
+        Same = (int)2001,
         /// <summary>
         /// Save data to the removable drive in a My Documents folder. Note that this will override the selected removable drive.
         /// </summary>

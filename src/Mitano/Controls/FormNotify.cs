@@ -86,7 +86,7 @@ namespace Mitano.Controls {
 				this.TopMost = true;
 				// Starts at the bottom of the working area, then moves above the highest note
 				// already showing so new notes stack upward.
-				startTop = Screen.PrimaryScreen.WorkingArea.Height;
+				startTop = Screen.PrimaryScreen.WorkingArea.Bottom;
 				foreach(FormNotify fn in showing)
 					if(fn.finalTop <= startTop)
 						startTop = fn.finalTop - 5;
@@ -107,7 +107,7 @@ namespace Mitano.Controls {
 				timer = new System.Windows.Forms.Timer();
 				timer.Interval = 10;
 				timer.Tick += new EventHandler(timer_Tick0);
-				this.Left = Screen.PrimaryScreen.WorkingArea.Width - this.Width;
+				this.Left = Screen.PrimaryScreen.WorkingArea.Right - this.Width;
 				// Mono cannot lay out a window of no height (its docked panel comes out 65534 high
 				// and every paint fails), so there the note slides in at its full height.
 				if(Type.GetType("Mono.Runtime") == null) this.Height = 0;
@@ -172,6 +172,7 @@ namespace Mitano.Controls {
 		/**************************************************************************/
 		private void pictureBox1_Click(object sender, EventArgs e) {
 			closing = true;
+			timer.Stop();
 			this.Close();
 		}
 		/**************************************************************************/
