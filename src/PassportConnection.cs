@@ -291,7 +291,8 @@ public class PassportConnection
             throw new PassportException(PassportException.Reason.Protocol, "Expected header PassportURLs in GetPassportLoginUrl");
 
         Dictionary<string, string> parms = ParseHeaderParams(h);
-        string url = parms["DALogin"];
+        string url;
+        parms.TryGetValue("DALogin", out url);
         if (string.IsNullOrEmpty(url))
             throw new PassportException(PassportException.Reason.Protocol, "Expected parameter DALogin in header PassportURLs in GetPassportLoginUrl");
         if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase))
@@ -352,7 +353,8 @@ public class PassportConnection
         // The scheme word before the first space is dropped, then the comma-separated pairs are
         // parsed.
         Dictionary<string, string> parms = ParseHeaderParams(Useful.SubstringAfter(h, ' '));
-        string status = parms["da-status"];
+        string status;
+        parms.TryGetValue("da-status", out status);
         if (string.IsNullOrEmpty(status))
             throw new PassportException(PassportException.Reason.Protocol,
                 "Expected parameter da-status in header Authentication-Info in GetPassportToken");
@@ -361,7 +363,8 @@ public class PassportConnection
         if (status != "success")
             throw new PassportException(PassportException.Reason.Authentication,
                 "Authentication did not succeed in GetPassportToken: " + status);
-        string token = parms["from-PP"];
+        string token;
+        parms.TryGetValue("from-PP", out token);
         if (string.IsNullOrEmpty(token))
             throw new PassportException(PassportException.Reason.Protocol,
                 "Expected parameter from-PP in header Authentication-Info in GetPassportToken");

@@ -130,6 +130,29 @@ namespace Mitano.Tests
 
             app.Connect();
             Assert.Equal(MirrorStatus.Waiting, unreached.Status);
+
+            // The redirector names a sign-in server that can't be reached.
+            string redirector = Environment.GetEnvironmentVariable("PASSPORT_NEXUS_URL");
+            HttpListener nexus = new HttpListener();
+            nexus.Prefixes.Add("http://127.0.0.1:" + freePort() + "/");
+            nexus.Start();
+            nexus.BeginGetContext(r =>
+            {
+                HttpListenerContext context = nexus.EndGetContext(r);
+                context.Response.AddHeader("PassportURLs", "DALogin=127.0.0.1:" + freePort() + "/login.srf");
+                context.Response.Close();
+            }, null);
+            Environment.SetEnvironmentVariable("PASSPORT_NEXUS_URL", nexus.Prefixes.First() + "rdr/pprdr.asp");
+            try
+            {
+                unreached.Connect(true);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PASSPORT_NEXUS_URL", redirector);
+                nexus.Close();
+            }
+            Assert.Equal(MirrorStatus.ToNotFound, unreached.Status);
         }
 
         private static int freePort()
