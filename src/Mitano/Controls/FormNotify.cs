@@ -106,7 +106,7 @@ namespace Mitano.Controls {
 
 				timer = new System.Windows.Forms.Timer();
 				timer.Interval = 10;
-				timer.Tick += new EventHandler(timer_Tick0);
+				timer.Tick += new EventHandler(timer_TickSlideIn);
 				this.Left = Screen.PrimaryScreen.WorkingArea.Right - this.Width;
 				// Mono cannot lay out a window of no height (its docked panel comes out 65534 high
 				// and every paint fails), so there the note slides in at its full height.
@@ -116,7 +116,7 @@ namespace Mitano.Controls {
 			}
 		}
 		/**************************************************************************/
-		void timer_Tick0(object sender, EventArgs e) {
+		void timer_TickSlideIn(object sender, EventArgs e) {
 			// Each 10 ms tick raises the top by 2 and grows the height by 2, e.g. 100 pixels high
 			// finishes in about 50 ticks.
 			this.Top -= 2;
@@ -125,26 +125,26 @@ namespace Mitano.Controls {
 				this.Top = finalTop;
 				this.Height = finalHeight;
 				timer.Stop();
-				timer.Tick -= new EventHandler(timer_Tick0);
+				timer.Tick -= new EventHandler(timer_TickSlideIn);
 				// A duration of 0 keeps the note open until it is closed by hand.
 				if(duration > 0) {
 					timer.Interval = duration * 1000;
-					timer.Tick += new EventHandler(timer_Tick1);
+					timer.Tick += new EventHandler(timer_TickWait);
 					timer.Start();
 				}
 			}
 		}
 		/**************************************************************************/
-		void timer_Tick1(object sender, EventArgs e) {
+		void timer_TickWait(object sender, EventArgs e) {
 			// Switches the timer from the display wait to the 50 ms fade step; the timer keeps
 			// running.
 			if(closing) return;
-			timer.Tick -= new EventHandler(timer_Tick1);
+			timer.Tick -= new EventHandler(timer_TickWait);
 			timer.Interval = 50;
-			timer.Tick += new EventHandler(timer_Tick2);
+			timer.Tick += new EventHandler(timer_TickFade);
 		}
 		/**************************************************************************/
-		void timer_Tick2(object sender, EventArgs e) {
+		void timer_TickFade(object sender, EventArgs e) {
 			if(closing) return;
 
 			// Hovering restores full opacity so the note stays while the user reads it; otherwise
