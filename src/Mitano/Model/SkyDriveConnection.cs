@@ -126,11 +126,11 @@ namespace Mitano.Model
         {
             // This fixed request body asks for read-write libraries only, so read-only ones are
             // not listed.
-            String SOAPENVG = "<?xml version=\"1.0\" encoding=\"utf-8\"?><s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><GetWebAccountInfoRequest xmlns=\"http://schemas.microsoft.com/clouddocuments\"><BaseRequest xmlns:i=\"http://www.w3.org/2001/XMLSchema-instance\"><ClientAppId>Microsoft Office/14.0 (Windows NT 6.1; Microsoft Word 14.0.4536; Pro)</ClientAppId><Market>en-US</Market><SkyDocsServiceVersion>v1.0</SkyDocsServiceVersion></BaseRequest><GetReadWriteLibrariesOnly>true</GetReadWriteLibrariesOnly></GetWebAccountInfoRequest></s:Body></s:Envelope>";
+            string soapEnvelope = "<?xml version=\"1.0\" encoding=\"utf-8\"?><s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><GetWebAccountInfoRequest xmlns=\"http://schemas.microsoft.com/clouddocuments\"><BaseRequest xmlns:i=\"http://www.w3.org/2001/XMLSchema-instance\"><ClientAppId>Microsoft Office/14.0 (Windows NT 6.1; Microsoft Word 14.0.4536; Pro)</ClientAppId><Market>en-US</Market><SkyDocsServiceVersion>v1.0</SkyDocsServiceVersion></BaseRequest><GetReadWriteLibrariesOnly>true</GetReadWriteLibrariesOnly></GetWebAccountInfoRequest></s:Body></s:Envelope>";
 
             // The setting SKYDRIVE_SERVICE_URL points the call at another server.
             string service = Environment.GetEnvironmentVariable("SKYDRIVE_SERVICE_URL") ?? "https://docs.live.net/SkyDocsService.svc";
-            HttpWebResponse resp = SendSoapRequest(service, "GetWebAccountInfo", SOAPENVG);
+            HttpWebResponse resp = SendSoapRequest(service, "GetWebAccountInfo", soapEnvelope);
 
             XmlDocument xmlres = new XmlDocument();
             xmlres.LoadXml(GetResponseData(resp));
