@@ -53,17 +53,16 @@ namespace Mitano.Model
             string path = connection.GetUrl(Destination);
 
             //Get the destination stream.
-            WebRequest req = WebRequest.Create(path) as HttpWebRequest;
+            HttpWebRequest req = WebRequest.Create(path) as HttpWebRequest;
             // The upload request carries plain network credentials of its own, not the
             // connection's cookies.
             req.Credentials = new NetworkCredential(account, password);
             req.Method = "PUT";
             req.ContentLength = input.Length;
 
-            HttpWebRequest httpReq = req as HttpWebRequest;
-            httpReq.SendChunked = true;
-            httpReq.Headers.Add("Translate: f");
-            httpReq.AllowWriteStreamBuffering = true;
+            req.SendChunked = true;
+            req.Headers.Add("Translate: f");
+            req.AllowWriteStreamBuffering = true;
 
             using (Stream output = req.GetRequestStream())
             using (FileStream fileIn = new FileStream(Source, FileMode.Open, FileAccess.Read))
