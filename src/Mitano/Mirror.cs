@@ -1,4 +1,3 @@
-using Mitano;
 using Mitano.Common;
 using Mitano.Controls;
 using Mitano.Model;
@@ -14,7 +13,7 @@ namespace Mitano
     {
         #region Fields
 
-        private static Common.Loggers log = Common.LogManager.GetLoggers();
+        private static Loggers log = LogManager.GetLoggers();
 
         private string from;
         private string to;

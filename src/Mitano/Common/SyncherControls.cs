@@ -79,11 +79,11 @@ namespace Mitano.Controls
         /// <summary>
         /// Save data where the application folder is located
         /// </summary>
-        Same = (int)2001,
+        Same = 2001,
         /// <summary>
         /// Save data to the removable drive in a My Documents folder. Note that this will override the selected removable drive.
         /// </summary>
-        RemovableMyDocuments = (int)2002,
+        RemovableMyDocuments = 2002,
         /// <summary>
         /// Save data to the local Application Folder
         /// </summary>
